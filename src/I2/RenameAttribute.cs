@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace I2
+{
+    public class RenameAttribute : PropertyAttribute
+    {
+        public readonly string Name;
+        public readonly string Tooltip;
+        public readonly int HorizSpace;
+
+        public RenameAttribute ( string name, string tooltip=null )            {	Name = name; Tooltip = tooltip; }
+        /// <summary>
+        /// With the first constructor, HorizSpace stays 0.
+        /// </summary>
+        public RenameAttribute ( int hspace, string name, string tooltip=null ){	Name = name; Tooltip = tooltip; HorizSpace=hspace; }
+    }
+}
