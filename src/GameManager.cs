@@ -319,20 +319,19 @@ public class GameManager : MonoBehaviour
             // On failure the game slows to a stop over real frames: timeScale falls by deltaTime
             // each frame until it is below 0.1. Then it freezes at 0 and the fail panel opens.
             // Once timeScale is 0, deltaTime is 0 too, so the frozen branch runs again on every
-            // frame, including the interstitial call.
+            // frame; admobflag lets the interstitial show on the first of them only.
             if (Time.timeScale < 0.1f)
             {
                 if (admobflag)
                 {
                     admobflag = false;
+                    if (PlayerPrefs.GetInt("Guide") == 1)
+                    {
+                        YunBuAdManager.Instance.ShowInterstitial("failed");
+                    }
                 }
                 Time.timeScale = 0;
                 missionFail.SetActive(true);
-
-                if (PlayerPrefs.GetInt("Guide") == 1)
-                {
-                    YunBuAdManager.Instance.ShowInterstitial("failed");
-                }
 
                 if (GlobalInfo.isSound)
                 {
@@ -374,13 +373,12 @@ public class GameManager : MonoBehaviour
                 if (admobflag)
                 {
                     admobflag = false;
+                    if (PlayerPrefs.GetInt("Guide") == 1)
+                    {
+                        YunBuAdManager.Instance.ShowInterstitial("failed");
+                    }
                 }
                 Time.timeScale = 0;
-
-                if (PlayerPrefs.GetInt("Guide") == 1)
-                {
-                    YunBuAdManager.Instance.ShowInterstitial("failed");
-                }
 
                 missionFail.SetActive(true);
                 if (GlobalInfo.isSound)

@@ -1,0 +1,2 @@
+// Stands in for the ArabicSupport library, which GameManager only names in a using.
+namespace ArabicSupport { }
