@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class DestroyShip : MonoBehaviour
 {
-    public float sinkSpeed = 0.5f;
+    private const float sinkSpeed = 0.5f;
 
     void Update()
     {

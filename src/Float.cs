@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Float : MonoBehaviour
 {
-    public float height = 0.1f;
-    public float period = 3f;
+    private const float height = 0.1f;
+    private const float period = 3f;
     private float baseY;
     private float time;
 

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class RadarSystem : MonoBehaviour
 {
-    public float range = 300f;
-    public float discRadius = 60f;
+    private const float range = 300f;
+    private const float discRadius = 60f;
     private Texture blip;
 
     void Start()

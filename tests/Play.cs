@@ -25,11 +25,9 @@ static class Play
         PlayerPrefs.SetInt(GUIController.IsGetEvaluateAward, 0);
         GlobalInfo.levelnumber = level;
         GlobalInfo.isSound = GlobalInfo.isMusic = true;
-        GlobalInfo.isLeftArrow = false;
         Time.timeScale = 1;
         Engine.Quit = false;
         Input.Axes.Clear();
-        Input.mousePosition = Vector3.zero;
         Engine.Load(scene);
     }
 

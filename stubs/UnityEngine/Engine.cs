@@ -13,7 +13,9 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        // Each object to destroy, with the game time it goes at.
         internal static readonly List<KeyValuePair<GameObject, float>> pendingDestroys = new List<KeyValuePair<GameObject, float>>();
+        internal static float gameTime;
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
         internal static string pendingScene;
 
@@ -96,12 +98,10 @@ namespace UnityEngine
                 if (!c.owner.gameObject.activeInHierarchy || !c.Step()) coroutines.Remove(c);
             Phase(all, "LateUpdate");
             Phase(all, "OnGUI");
-            for (int i = pendingDestroys.Count - 1; i >= 0; i--)
+            gameTime += Time.deltaTime;
+            foreach (KeyValuePair<GameObject, float> d in pendingDestroys.Where(d => d.Value <= gameTime).ToArray())
             {
-                KeyValuePair<GameObject, float> d = pendingDestroys[i];
-                pendingDestroys[i] = new KeyValuePair<GameObject, float>(d.Key, d.Value - Time.deltaTime);
-                if (d.Value - Time.deltaTime > 0) continue;
-                pendingDestroys.RemoveAt(i);
+                pendingDestroys.Remove(d);
                 Remove(d.Key);
             }
             Input.keysDown.Clear();

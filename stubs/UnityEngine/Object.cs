@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -71,7 +70,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f)
         {
-            Engine.pendingDestroys.Add(new KeyValuePair<GameObject, float>((GameObject)obj, t));
+            Engine.pendingDestroys.Add(new KeyValuePair<GameObject, float>((GameObject)obj, Engine.gameTime + t));
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -24,6 +24,9 @@ namespace StarSharp.Messages
     {
         private static readonly Dictionary<string, List<MessageHandler>> _listeners = new Dictionary<string, List<MessageHandler>>();
 
+        /// <summary>
+        /// Adds a listener for messages of a type. Every listener hears each message as it is delivered.
+        /// </summary>
         public static void AddListener(string rMessageType, MessageHandler rHandler, bool rImmediate)
         {
             if (!_listeners.ContainsKey(rMessageType))
