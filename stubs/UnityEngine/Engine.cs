@@ -158,11 +158,8 @@ namespace UnityEngine
         public static bool isPlaying { get { return !Engine.Quit; } }
         public static void Quit() { Engine.Quit = true; }
 
-        public static void LoadLevel(string name)
-        {
-            if (Engine.Scenes.ContainsKey(name)) Engine.pendingScene = name;
-            else Debug.Log("error: no scene named " + name);
-        }
+        /// <summary>Loads the scene at the end of the frame.</summary>
+        public static void LoadLevel(string name) { Engine.pendingScene = name; }
     }
 
     public static class Time
