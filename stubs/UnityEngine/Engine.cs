@@ -119,8 +119,9 @@ namespace UnityEngine
         public static void Draw()
         {
             Drawing = true;
-            Phase(Behaviours(), "OnGUI");
-            foreach (MonoBehaviour b in Behaviours())
+            MonoBehaviour[] all = Behaviours();
+            Phase(all, "OnGUI");
+            foreach (MonoBehaviour b in all)
                 if (b.gameObject.activeInHierarchy) Call(b, "OnDrawGizmos");
             Drawing = false;
         }
