@@ -85,9 +85,8 @@ public class GUIController : MonoBehaviour
     void Update()
     {
         // "WarShipMissile" holds the highest level cleared, so saved value n unlocks levels 1 to
-        // n+1. lockImage needs at least n+1 entries; with 5 levels and a stored 5 the loop reaches
-        // index 5, which needs a sixth entry.
-        for (int i = 0; i < PlayerPrefs.GetInt("WarShipMissile") + 1; i++)
+        // n+1, as far as there are lock images: a stored 5 (the last level cleared) opens them all.
+        for (int i = 0; i < PlayerPrefs.GetInt("WarShipMissile") + 1 && i < lockImage.Length; i++)
         {
             lockImage[i].SetActive(false);
         }

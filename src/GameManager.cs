@@ -275,11 +275,11 @@ public class GameManager : MonoBehaviour
                     }
 
                     // Progress only ever rises. Clearing level 3 stores 3, which unlocks up to
-                    // level 4 in the menu.
-                    if (GlobalInfo.levelnumber >
+                    // level 4 in the menu; clearing level 5 stores 5.
+                    if (levelnumber >
                         PlayerPrefs.GetInt("WarShipMissile"))
                     {
-                        PlayerPrefs.SetInt("WarShipMissile", GlobalInfo.levelnumber - 1);
+                        PlayerPrefs.SetInt("WarShipMissile", levelnumber);
                     }
                     isnextlevel = true;
                     admobflag = false;
@@ -478,10 +478,10 @@ public class GameManager : MonoBehaviour
     {
 
         // Undoes the increment made on success so that replay reloads the level that was just won.
-        // Because the number is capped at 5, replaying level 5 after winning it loads level 4.
+        // After level 5 the number was held at 5, the level just won, so it stays.
         if (isnextlevel)
         {
-            if (GlobalInfo.levelnumber != 10)
+            if (GlobalInfo.levelnumber != levelnumber)
             {
                 GlobalInfo.levelnumber--;
             }

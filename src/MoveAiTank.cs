@@ -266,10 +266,12 @@ public class MoveAiTank : MonoBehaviour
 
   /// <summary>
   /// Subtracts damage from pd, which starts at 100. Clamping to 0 makes Update's pd != 0 test start
-  /// the destruction.
+  /// the destruction. A ship already at 0 takes no more hits, so it is counted off only once.
   /// </summary>
   public void  HealthFunc(float blood)
   {
+    if (pd == 0)
+      return;
 
     pd -= blood;
 

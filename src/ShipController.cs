@@ -188,13 +188,13 @@ public class ShipController : MonoBehaviour {
     }
 
     //重力，根据炮筒角度，进行调整
-    if (Carron.rotation.x > 0)
+    if (Carron.localRotation.x > 0)
     {
-      Physics.gravity = new Vector3(0, -(Carron.rotation.x * 20 * 57.29578f + 43), 0);
+      Physics.gravity = new Vector3(0, -(Carron.localRotation.x * 20 * 57.29578f + 43), 0);
     }
     else
     {
-      Physics.gravity = new Vector3(0, -(25 + Carron.rotation.x * 5 * 57.29578f), 0);
+      Physics.gravity = new Vector3(0, -(25 + Carron.localRotation.x * 5 * 57.29578f), 0);
     }
 
   }

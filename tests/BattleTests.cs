@@ -100,6 +100,14 @@ public class BattleTests
         Assert.Null(Play.Find("SmallShip/Smoke1"));
         Play.Run("hit SmallShip 0.6", "wait 0.05");
         Assert.NotNull(Play.Find("SmallShip/Smoke1"));
+
+        Play.Battle(1);
+        ship = Play.Find("SmallShip").transform;
+        Play.Run("wait 2");
+        float gravity = Physics.gravity.y;
+        ship.rotation = Quaternion.Euler(0, 180, 0);
+        Play.Run("wait 0.05");
+        Assert.Equal(gravity, Physics.gravity.y, 2);
     }
 
     [Fact]
@@ -124,7 +132,7 @@ public class BattleTests
         Play.Run("hit Enemy1 60");
         Assert.NotNull(Play.Find("Mission1/Enemy1/Smoke1"));
         Assert.Equal(2, GameManager.childcount);
-        Play.Run("hit Enemy1 40", "wait 1");
+        Play.Run("hit Enemy1 40", "hit Enemy1 40", "wait 1", "hit Enemy1 40");
         Assert.Equal(1, GameManager.childcount);
         Assert.True(Play.Find("Enemy1").transform.position.y < -0.3f);
         Play.Run("wait 2.1");
@@ -184,6 +192,9 @@ public class BattleTests
         Assert.True(Manager.complete.activeSelf);
         Assert.False(Manager.missionCom.activeSelf);
         Assert.Equal(5, GlobalInfo.levelnumber);
+        Assert.Equal(5, PlayerPrefs.GetInt("WarShipMissile"));
+        Play.Run("click Replay", "wait 0.05");
+        Assert.NotNull(Play.Find("Mission5"));
     }
 
     [Fact]

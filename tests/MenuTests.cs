@@ -45,6 +45,9 @@ public class MenuTests
         var gui = Menu(progress: 2);
         for (int i = 0; i < 5; i++)
             Assert.Equal(i >= 3, gui.lockImage[i].activeSelf);
+
+        Play.Load("MainMenu", progress: 5);
+        Assert.DoesNotContain("error", Play.Run("wait 0.1"));
     }
 
     [Fact]
