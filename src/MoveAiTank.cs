@@ -172,8 +172,8 @@ public class MoveAiTank : MonoBehaviour
           if (shotTime > Random.Range(6f, 8f))
           {
             shotTime = 0f;
-            GameObject aitankshootflame = Instantiate(AiTankShootFlame, carronSP[0].position, carronSP[0].rotation) as GameObject;
-            GameObject aitankshell = Instantiate(AiTankShell, carronSP[0].position, carronSP[0].rotation) as GameObject;
+            Instantiate(AiTankShootFlame, carronSP[0].position, carronSP[0].rotation);
+            GameObject aitankshell = Instantiate(AiTankShell, carronSP[0].position, carronSP[0].rotation);
             aitankshell.transform.LookAt(mytank.transform.position + offset);
           }
         }
@@ -184,22 +184,22 @@ public class MoveAiTank : MonoBehaviour
           // guns from firing together.
           if (shotTime > 9f)
           {
-            GameObject aitankshootflame = Instantiate(AiTankShootFlame, carronSP[0].position, carronSP[0].rotation) as GameObject;
-            GameObject aitankshell = Instantiate(AiTankShell, carronSP[0].position, carronSP[0].rotation) as GameObject;
+            Instantiate(AiTankShootFlame, carronSP[0].position, carronSP[0].rotation);
+            GameObject aitankshell = Instantiate(AiTankShell, carronSP[0].position, carronSP[0].rotation);
             aitankshell.transform.LookAt(mytank.transform.position + offset);
             shotTime = 0f;
           }
           if (shotTime1 > 9.5f)
           {
-            GameObject aitankshootflame1 = Instantiate(AiTankShootFlame, carronSP[1].position, carronSP[1].rotation) as GameObject;
-            GameObject aitankshell1 = Instantiate(AiTankShell, carronSP[1].position, carronSP[1].rotation) as GameObject;
+            Instantiate(AiTankShootFlame, carronSP[1].position, carronSP[1].rotation);
+            GameObject aitankshell1 = Instantiate(AiTankShell, carronSP[1].position, carronSP[1].rotation);
             aitankshell1.transform.LookAt(mytank.transform.position + offset);
             shotTime1 = 0f;
           }
           if (shotTime2 > 9.3f)
           {
-            GameObject aitankshootflame2 = Instantiate(AiTankShootFlame, carronSP[2].position, carronSP[2].rotation) as GameObject;
-            GameObject aitankshell2 = Instantiate(AiTankShell, carronSP[2].position, carronSP[2].rotation) as GameObject;
+            Instantiate(AiTankShootFlame, carronSP[2].position, carronSP[2].rotation);
+            GameObject aitankshell2 = Instantiate(AiTankShell, carronSP[2].position, carronSP[2].rotation);
             aitankshell2.transform.LookAt(mytank.transform.position + offset);
             shotTime2 = 0f;
           }

@@ -28,10 +28,10 @@ public class TurretController : MonoBehaviour {
 		if(GlobalInfo.istankshell){
 			// The flag is cleared before spawning, so one request fires exactly one shell.
 			GlobalInfo.istankshell = false;
-			GameObject shell = Instantiate(TankShellPrefab,shellpos[0].transform.position,shellpos[0].transform.rotation) as GameObject;  
-			GameObject apr = Instantiate(TankShellParPrefab,shellpos[0].transform.position,shellpos[0].transform.rotation) as GameObject;  
+			Instantiate(TankShellPrefab,shellpos[0].transform.position,shellpos[0].transform.rotation);  
+			Instantiate(TankShellParPrefab,shellpos[0].transform.position,shellpos[0].transform.rotation);  
 
-			GameObject par = Instantiate(missilepar,parPos[0].transform.position,parPos[0].transform.rotation)as GameObject;
+			GameObject par = Instantiate(missilepar,parPos[0].transform.position,parPos[0].transform.rotation);
 			
 			// The flash is parented to the turret so it follows the barrel. The shell and its
 			// effect stay in world space.
@@ -82,43 +82,43 @@ public class TurretController : MonoBehaviour {
 		// The same as art2 to art5 except for the wait. Spawns happen after the delay, using the
 		// fire point's transform at that moment.
 		yield return new WaitForSeconds(0.2f);
-		GameObject tankshell = Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;
-		GameObject tankshellpar = Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;  
-		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation)as GameObject;
+		Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);
+		Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);  
+		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation);
 		mpar.transform.parent = transform;
 
 	}
 	IEnumerator art2(int index){
 		yield return new WaitForSeconds(0.5f);
-		GameObject tankshell = Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;
-		GameObject tankshellpar = Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;  
-		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation)as GameObject;
+		Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);
+		Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);  
+		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation);
 		mpar.transform.parent = transform;
 		
 
 	}
 	IEnumerator art3(int index){
 		yield return new WaitForSeconds(0.3f);
-		GameObject tankshell = Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;
-		GameObject tankshellpar = Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;  
-		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation)as GameObject;
+		Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);
+		Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);  
+		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation);
 		mpar.transform.parent = transform;
 		
 
 	}
 	IEnumerator art4(int index){
 		yield return new WaitForSeconds(0.6f);
-		GameObject tankshell = Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;
-		GameObject tankshellpar = Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;  
-		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation)as GameObject;
+		Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);
+		Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);  
+		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation);
 		mpar.transform.parent = transform;
 
 	}
 	IEnumerator art5(int index){
 		yield return new WaitForSeconds(0.7f);
-		GameObject tankshell = Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;
-		GameObject tankshellpar = Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation) as GameObject;  
-		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation)as GameObject;
+		Instantiate(TankShellPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);
+		Instantiate(TankShellParPrefab,shellpos[index].transform.position,shellpos[index].transform.rotation);  
+		GameObject mpar = Instantiate(missilepar,parPos[index].transform.position,parPos[index].transform.rotation);
 		mpar.transform.parent = transform;
 
 	}
