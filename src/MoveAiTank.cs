@@ -131,7 +131,7 @@ public class MoveAiTank : MonoBehaviour
         {
           delta = Mathf.Sign(delta) * maxDetal;
         }
-        Carron.RotateAroundLocal(new Vector3(1, 0, 0), delta);
+        Carron.RotateAroundLocal(Vector3.right, delta);
 
         direct = realAimPos - gyroBase.position;
         angle = Vector3.Angle(Turret.up, direct);
@@ -160,7 +160,7 @@ public class MoveAiTank : MonoBehaviour
           {
             angle = -angle;
           }
-          Turret.RotateAroundLocal(new Vector3(0, 1, 0), angle);
+          Turret.RotateAroundLocal(Vector3.up, angle);
         }
 
         //发射开炮

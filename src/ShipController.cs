@@ -86,7 +86,7 @@ public class ShipController : MonoBehaviour {
     else
     {
       // Reverse runs at 0.4 of the forward speed.
-      transform.position = transform.position + (transform.forward * tc.GetAxis("Vertical") * 0.4f * Time.deltaTime * 1.0f);
+      transform.position = transform.position + (transform.forward * tc.GetAxis("Vertical") * 0.4f * Time.deltaTime);
       backwardWaterPar.maxSize = Mathf.Abs(tc.GetAxis("Vertical")) * parsize;
 
     }
@@ -157,7 +157,7 @@ public class ShipController : MonoBehaviour {
       {
         delta = Mathf.Sign(delta) * maxDetal;
       }
-      Carron.RotateAroundLocal(new Vector3(1f, 0f, 0f), delta);
+      Carron.RotateAroundLocal(Vector3.right, delta);
       #endregion
 
       #region RotateTurretVertical(炮筒垂直转角度)
@@ -182,7 +182,7 @@ public class ShipController : MonoBehaviour {
         {
           angle = -angle;
         }
-        Turret.RotateAroundLocal(new Vector3(0, 1, 0), angle);
+        Turret.RotateAroundLocal(Vector3.up, angle);
       }
       #endregion
     }
@@ -190,11 +190,11 @@ public class ShipController : MonoBehaviour {
     //重力，根据炮筒角度，进行调整
     if (Carron.localRotation.x > 0)
     {
-      Physics.gravity = new Vector3(0, -(Carron.localRotation.x * 20 * 57.29578f + 43), 0);
+      Physics.gravity = new Vector3(0, -(Carron.localRotation.x * 20 * Mathf.Rad2Deg + 43), 0);
     }
     else
     {
-      Physics.gravity = new Vector3(0, -(25 + Carron.localRotation.x * 5 * 57.29578f), 0);
+      Physics.gravity = new Vector3(0, -(25 + Carron.localRotation.x * 5 * Mathf.Rad2Deg), 0);
     }
 
   }

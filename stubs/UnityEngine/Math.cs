@@ -19,6 +19,7 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
+        public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public float magnitude { get { return V.Length(); } }
         public Vector3 normalized { get { return magnitude > 1e-5f ? this / magnitude : zero; } }
 
@@ -80,7 +81,7 @@ namespace UnityEngine
         public const float PI = System.MathF.PI;
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
+        public const float Rad2Deg = 1f / Deg2Rad;
         public static float Abs(float f) { return System.MathF.Abs(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Sin(float f) { return System.MathF.Sin(f); }
