@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
     public GameObject smallMyship, bigMyship, ingame, missionCom, complete, missionFail, pauseMenu;
     public Vector3 smallShipCamerapos = new Vector3(0, 0.15f, -0.35f);
     public Vector3 bigShipCamerapos = new Vector3(0, 0.2f, -0.4f);
-    bool isshell, isshell1;
+    bool isShellReady, isMultiShellReady;
     public GameObject slight;
     public UISlider slider;
     public Camera NGUIcamera;
@@ -178,25 +178,25 @@ public class GameManager : MonoBehaviour
         // Each cooldown counts down by a fixed amount per frame, not per second, so its length
         // depends on frame rate. At 60 fps the single shot takes about 71 frames (1 / 0.014),
         // roughly 1.2 s, and the multi shot about 167 frames (1 / 0.006), roughly 2.8 s.
-        if (!isshell)
+        if (!isShellReady)
         {
             firebutton.fillAmount -= 0.014f;
             if (firebutton.fillAmount <= 0)
             {
                 firebutton.fillAmount = 0;
-                isshell = true;
+                isShellReady = true;
             }
         }
 
 
 
-        if (!isshell1)
+        if (!isMultiShellReady)
         {
             multifirebutton.fillAmount -= 0.006f;
             if (multifirebutton.fillAmount <= 0)
             {
                 multifirebutton.fillAmount = 0;
-                isshell1 = true;
+                isMultiShellReady = true;
             }
 
         }
@@ -410,23 +410,23 @@ public class GameManager : MonoBehaviour
             secTime = 0;
         // Formats the time as mm:ss. For example, 125.7 s floors to 125, which gives 2 min 5 s and
         // shows "02:05".
-        int d = Mathf.FloorToInt(secTime);
-        int minute = d / 60;
-        d = d % 60;
+        int seconds = Mathf.FloorToInt(secTime);
+        int minute = seconds / 60;
+        seconds = seconds % 60;
         if (minute < 10)
         {
-            if (d >= 10)
-                timelabel.text = "0" + minute.ToString() + ":" + d.ToString();
+            if (seconds >= 10)
+                timelabel.text = "0" + minute.ToString() + ":" + seconds.ToString();
             else
-                timelabel.text = "0" + minute.ToString() + ":0" + d.ToString();
+                timelabel.text = "0" + minute.ToString() + ":0" + seconds.ToString();
 
         }
         else
         {
-            if (d >= 10)
-                timelabel.text = minute.ToString() + ":" + d.ToString();
+            if (seconds >= 10)
+                timelabel.text = minute.ToString() + ":" + seconds.ToString();
             else
-                timelabel.text = minute.ToString() + ":0" + d.ToString();
+                timelabel.text = minute.ToString() + ":0" + seconds.ToString();
         }
 
 
@@ -440,18 +440,18 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void TankShoot()
     {
-        if (isshell)
+        if (isShellReady)
         {
             GlobalInfo.istankshell = true;
             GlobalInfo.isStartlauch = true;
-            isshell = false;
+            isShellReady = false;
             firebutton.fillAmount = 1;
         }
     }
 
     public void MultiTankShoot()
     {
-        if (isshell1)
+        if (isMultiShellReady)
         {
             // The first multi-shot marks the tutorial as finished. From then on banners and
             // interstitials are allowed everywhere.
@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour
             ContrGuide.SetActive(false);
             GlobalInfo.isMultishell = true;
             GlobalInfo.isStartlauch = true;
-            isshell1 = false;
+            isMultiShellReady = false;
             multifirebutton.fillAmount = 1;
         }
     }
