@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class TargetRectDisplay : MonoBehaviour {
-  MoveAiTank aaa;
+  MoveAiTank enemy;
 	// Use this for initialization
   Transform playerPos;
   private float health;
@@ -9,13 +9,13 @@ public class TargetRectDisplay : MonoBehaviour {
     
     GameObject go=GameObject.FindWithTag("MyShip");
     playerPos = go.transform;
-     aaa = transform.parent.GetComponent<MoveAiTank>();
+     enemy = transform.parent.GetComponent<MoveAiTank>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	   // Bar width is 2.5 at pd 100, 0 at pd 0.
-	   health=2.5f*aaa.pd/100;
+	   health=2.5f*enemy.pd/100;
   
 
   transform.LookAt(playerPos, Vector3.up);

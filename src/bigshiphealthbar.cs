@@ -2,7 +2,7 @@ using UnityEngine;
 using GlobalScripts;
 public class bigshiphealthbar : MonoBehaviour
 {
-	private MoveAiTank aaa;
+	private MoveAiTank enemy;
 	private Transform playerPos;
 	private float health;
 	// Use this for initialization
@@ -11,7 +11,7 @@ public class bigshiphealthbar : MonoBehaviour
 		GameObject player = GameObject.FindWithTag ("MyShip");
 		playerPos = player.transform;//ai타겟
 
-		aaa = transform.parent.GetComponent<MoveAiTank> ();//탱크스크립트 
+		enemy = transform.parent.GetComponent<MoveAiTank> ();//탱크스크립트 
 
 	}
 	
@@ -20,7 +20,7 @@ public class bigshiphealthbar : MonoBehaviour
 	{
 		// Width is 0.3 at pd 100 and 0.15 at pd 50, so the bar turns red only once pd drops below
 		// 50.
-		health = 0.3f * aaa.pd / 100.0f;
+		health = 0.3f * enemy.pd / 100.0f;
 		transform.LookAt (playerPos, Vector3.up);//플레이어쪽 시선
 		
 		transform.localScale = new Vector3 (health, 0.02f, 0.001f);//길이 줄어듬
