@@ -47,7 +47,7 @@ public class MoveAiTank : MonoBehaviour
     }
     else
     {
-      offset = new Vector3(0, Random.Range(1.0f, 1.6f), 0); ;
+      offset = new Vector3(0, Random.Range(1.0f, 1.6f), 0);
     }
 
 
@@ -126,10 +126,10 @@ public class MoveAiTank : MonoBehaviour
         delta = (angle - delta) * Mathf.PI / 180f;
 
         // Limits the pitch speed to 0.5 rad/s. At 60 fps that is about 0.0083 rad per frame.
-        float maxDetal = 0.5f * Time.deltaTime;
-        if (Mathf.Abs(delta) > maxDetal)
+        float maxDelta = 0.5f * Time.deltaTime;
+        if (Mathf.Abs(delta) > maxDelta)
         {
-          delta = Mathf.Sign(delta) * maxDetal;
+          delta = Mathf.Sign(delta) * maxDelta;
         }
         Carron.RotateAroundLocal(Vector3.right, delta);
 
@@ -215,10 +215,10 @@ public class MoveAiTank : MonoBehaviour
         transform.Translate(transform.forward * Time.deltaTime * 0.3f, Space.World);
         // The target is flattened to the ship's height, so only the heading counts.
         Vector3 target = new Vector3(currentWaypoint.x, transform.position.y, currentWaypoint.z);
-        float detal = Vector3.Angle(transform.forward, (target - transform.position).normalized);
+        float headingDelta = Vector3.Angle(transform.forward, (target - transform.position).normalized);
         // The ship turns at 50 deg/s, but only when it is off by more than one frame's turn, so it
         // does not overshoot back and forth.
-        if (detal > Time.deltaTime * 50f)
+        if (headingDelta > Time.deltaTime * 50f)
         {
           if (Vector3.Angle(transform.right, (target - transform.position).normalized) < 90)
           {
@@ -268,12 +268,12 @@ public class MoveAiTank : MonoBehaviour
   /// Subtracts damage from pd, which starts at 100. Clamping to 0 makes Update's pd != 0 test start
   /// the destruction. A ship already at 0 takes no more hits, so it is counted off only once.
   /// </summary>
-  public void  HealthFunc(float blood)
+  public void  HealthFunc(float damage)
   {
     if (pd == 0)
       return;
 
-    pd -= blood;
+    pd -= damage;
 
 
     if (pd <= 0)

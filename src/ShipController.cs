@@ -152,10 +152,10 @@ public class ShipController : MonoBehaviour {
       angle = Mathf.Clamp(angle, 90f - 20f, 90f + 20f);
       delta = (angle - delta) * Mathf.PI / 180f;
       //设置最大角度速度
-      float maxDetal = 0.3f * Time.deltaTime;
-      if (Mathf.Abs(delta) > maxDetal)
+      float maxDelta = 0.3f * Time.deltaTime;
+      if (Mathf.Abs(delta) > maxDelta)
       {
-        delta = Mathf.Sign(delta) * maxDetal;
+        delta = Mathf.Sign(delta) * maxDelta;
       }
       Carron.RotateAroundLocal(Vector3.right, delta);
       #endregion

@@ -35,10 +35,10 @@ public class TestReadData : MonoBehaviour {
     private void ReadTable()
     {
         // A Resources path without extension. The asset must be imported as a TextAsset.
-        var path = Resources.Load<TextAsset>("table");
+        var textAsset = Resources.Load<TextAsset>("table");
         //文本表可以存在任意地方，只要数据从流中读取出来就可以
         //这里为了方便资源管理一般将数据文件放在Resources下
-        var data = path.bytes;
+        var data = textAsset.bytes;
         //得到磁盘文件的二进制流
         var stream = new MemoryStream(data);
 

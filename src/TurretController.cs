@@ -67,10 +67,10 @@ public class TurretController : MonoBehaviour {
 			specialCameraPos.localRotation = Quaternion.identity;
 			Camera.main.transform.parent = specialCameraPos;
 			Camera.main.transform.localRotation = Quaternion.identity;
-			Vector3 Po = aaa.position - specialCameraPos.position;
+			Vector3 toTarget = aaa.position - specialCameraPos.position;
 			// Places the camera ahead on the mount's forward axis at the mount-to-target distance.
 			// A target 10 units away puts the camera 10 units forward.
-			Camera.main.transform.position = specialCameraPos.position + specialCameraPos.forward*(Po.magnitude);
+			Camera.main.transform.position = specialCameraPos.position + specialCameraPos.forward*(toTarget.magnitude);
 		}
 
 
